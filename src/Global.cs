@@ -1,0 +1,7 @@
+namespace PasswordSaver
+{
+    public static class Global
+    {
+        public static bool Authenticated { get; set; }
+    }
+}
