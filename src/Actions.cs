@@ -125,7 +125,7 @@ namespace PasswordSaver
         {
             try
             {
-                return Encoding.ASCII.GetString(DecryptBytes(Convert.FromBase64String(DecryptString)));
+                return Encoding.UTF8.GetString(DecryptBytes(Convert.FromBase64String(DecryptString)));
             }
             catch
             {
@@ -149,12 +149,12 @@ namespace PasswordSaver
 
         public byte[] EncryptBytes(string DecryptString)
         {
-            return EncryptBytes(Encoding.ASCII.GetBytes(DecryptString));
+            return EncryptBytes(Encoding.UTF8.GetBytes(DecryptString));
         }
 
         public string EncryptString(string InputString)
         {
-            return Convert.ToBase64String(EncryptBytes(Encoding.ASCII.GetBytes(InputString)));
+            return Convert.ToBase64String(EncryptBytes(Encoding.UTF8.GetBytes(InputString)));
         }
 
         public bool ReadNip()

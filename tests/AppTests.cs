@@ -58,8 +58,8 @@ public class AppTests
     public void RecordDecryptsOnlyWithItsNip()
     {
         Actions actions = new Actions { EncryptionKey = "1234" };
-        string sRecord = actions.EncryptString("mail: s3cret");
-        Assert.Equal("mail: s3cret", actions.DecryptString(sRecord));
+        string sRecord = actions.EncryptString("mail: sécret");
+        Assert.Equal("mail: sécret", actions.DecryptString(sRecord));
 
         actions.EncryptionKey = "4321";
         Assert.Equal("", actions.DecryptString(sRecord));
