@@ -133,23 +133,19 @@ namespace PasswordSaver
             }
         }
 
-        public byte[] EncryptBytes(byte[] InputString)
+        public byte[] EncryptBytes(byte[] InputBuffer)
         {
             TripleDESCryptoServiceProvider tripleDES = new TripleDESCryptoServiceProvider();
             
             tripleDES.Key = new MD5CryptoServiceProvider().ComputeHash(Encoding.ASCII.GetBytes(EncryptionKey));
             tripleDES.Mode = CipherMode.ECB;
 
-            ICryptoTransform iCryptoTransform = tripleDES.CreateEncryptor();
-            
-            byte[] Inputbuffer = InputString;
-            
-            return iCryptoTransform.TransformFinalBlock(Inputbuffer, 0, Inputbuffer.Length);
+            return tripleDES.CreateEncryptor().TransformFinalBlock(InputBuffer, 0, InputBuffer.Length);
         }
 
-        public byte[] EncryptBytes(string DecryptString)
+        public byte[] EncryptBytes(string InputString)
         {
-            return EncryptBytes(Encoding.UTF8.GetBytes(DecryptString));
+            return EncryptBytes(Encoding.UTF8.GetBytes(InputString));
         }
 
         public string EncryptString(string InputString)
