@@ -91,7 +91,7 @@ namespace PasswordSaver
             string path = Path.Combine(sPath, "AppData.txt");
             string sFileRead = string.Empty;
 
-            if (!File.Exists(Path.Combine(sPath, "AppData.txt")))
+            if (!File.Exists(path))
             {
                 WriteFile("");
             }
